@@ -98,6 +98,7 @@ public class GamePlayManager : MonoBehaviour,IInterstitialAdListener {
 		numShow = 0;
 		const string appKey = "YOUR_APPODEAL_APP_KEY";
 		Appodeal.disableLocationPermissionCheck();
+		Appodeal.setInterstitialCallbacks (this);
 		Appodeal.initialize(appKey,Appodeal.INTERSTITIAL);
 
 	}
