@@ -68,9 +68,9 @@ public static class Example {
 		return button;
 	}
 
-	/// <summary>The target in play: the newest one in the scene.</summary>
+	/// <summary>The target in play: the newest one in the scene, if any.</summary>
 	public static GameObject Target () {
-		return Object.FindObjectsOfType<PineApple> ().Last ().gameObject;
+		return Object.FindObjectsOfType<PineApple> ().LastOrDefault ()?.gameObject;
 	}
 
 	static GameObject ResetTrigger () {
@@ -79,19 +79,21 @@ public static class Example {
 
 	public static void Run (GamePlayManager manager, string command) {
 		var words = command.Split (' ');
+		var target = Target ();
 		float seconds = 0;
 		switch (words[0]) {
 		case "tap":
 			Player.Frame (true);
 			break;
 		case "hit":
-			Target ().SendMessage ("OnTriggerEnter2D", manager.pencil.GetComponent<BoxCollider2D> ());
+			target?.SendMessage ("OnTriggerEnter2D", manager.pencil.GetComponent<BoxCollider2D> ());
 			break;
 		case "miss":
 			ResetTrigger ().SendMessage ("OnTriggerEnter2D", manager.pencil.GetComponent<BoxCollider2D> ());
 			break;
 		case "fall":
-			ResetTrigger ().SendMessage ("OnTriggerEnter2D", Target ().GetComponent<BoxCollider2D> ());
+			if (target != null)
+				ResetTrigger ().SendMessage ("OnTriggerEnter2D", target.GetComponent<BoxCollider2D> ());
 			break;
 		case "wait" when words.Length == 2 && float.TryParse (words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds):
 			for (var end = Time.time + seconds; Time.time < end;)
