@@ -119,7 +119,10 @@ public static class Example {
 
 	/// <summary>What the screen shows: the level, the target and pencil in play, the active texts and buttons.</summary>
 	public static string Screen (GamePlayManager manager) {
-		var shown = Object.FindObjectsOfType<PineApple> ().Reverse ().Take (1).Select (p => p.name).ToList ();
+		var shown = new System.Collections.Generic.List<string> ();
+		var target = Target ();
+		if (target != null)
+			shown.Add (target.name);
 		if (manager.pencil != null && manager.pencil.activeSelf)
 			shown.Add (manager.pencil.name);
 		foreach (var b in new Behaviour[] { manager.txtPoint, manager.txtGameOver, manager.txtHighScore, manager.butReload, manager.butCup, manager.butMainMenu, manager.butSound })

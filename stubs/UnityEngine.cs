@@ -143,7 +143,7 @@ namespace UnityEngine {
 		public static void Frame (bool tap) {
 			Time.time += 1f / 60;
 			Input.tap = tap;
-			foreach (var script in GameObject.all.Where (g => g.activeSelf).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ()) {
+			foreach (var script in GameObject.all.SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ()) {
 				if (script == null || !script.enabled || !script.gameObject.activeSelf)
 					continue;
 				if (!script.started) {
