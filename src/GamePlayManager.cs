@@ -397,16 +397,15 @@ public class GamePlayManager : MonoBehaviour,IInterstitialAdListener {
 		Debug.Log (ran);
 		switch (ran) {
 		case 0:
-			GameObject apple = Instantiate (applePrefab,new Vector3 (pineapplePosition.x, pineapplePosition.y, 0), Quaternion.identity) as GameObject;
+			Instantiate (applePrefab,new Vector3 (pineapplePosition.x, pineapplePosition.y, 0), Quaternion.identity);
 			break;
 		case 1:
-			GameObject pineapple = Instantiate (pineapplePrefab,new Vector3 (pineapplePosition.x, pineapplePosition.y, 0), Quaternion.identity) as GameObject;
+			Instantiate (pineapplePrefab,new Vector3 (pineapplePosition.x, pineapplePosition.y, 0), Quaternion.identity);
 			break;
 		}
 	
 
-		GameObject pencil = Instantiate (pencilPrefab, new Vector3(pencilPosition.x,pencilPosition.y,0), Quaternion.identity) as GameObject;
-		this.pencil = pencil;
+		pencil = Instantiate (pencilPrefab, new Vector3(pencilPosition.x,pencilPosition.y,0), Quaternion.identity);
 		fire = false;
 	}
 
