@@ -176,9 +176,7 @@ public class GamePlayManager : MonoBehaviour,IInterstitialAdListener {
 		// NOTE: the placement ID will eventually identify this as your App, you can ignore it for
 		// now, while you are testing and replace it later when you have registered your app.
 		// Don't forget to add your placement ID between the quotes.
-		AdView adView = new AudienceNetwork.AdView("YOUR_FB_BANNER_PLACEMENT_ID", AudienceNetwork.AdSize.BANNER_HEIGHT_50);
-
-		this.adView = adView;
+		this.adView = new AudienceNetwork.AdView("YOUR_FB_BANNER_PLACEMENT_ID", AudienceNetwork.AdSize.BANNER_HEIGHT_50);
 		// The `GameObject` that the adView is attached to - required!
 		// This MUST be the `GameObject` that this script is attached to (or one of its children).
 		// e.g. if this `GameObject` is deleted the ad will be undisplayed.
@@ -220,8 +218,7 @@ public class GamePlayManager : MonoBehaviour,IInterstitialAdListener {
 		// Called when an ad request failed to load.
 		interstitial.OnAdFailedToLoad += OnInterAdFailedToLoad;
 
-		AudienceNetwork.InterstitialAd interstitialAd = new AudienceNetwork.InterstitialAd("YOUR_FB_INTERSTITIAL_PLACEMENT_ID");
-		this.interstitialAd = interstitialAd;
+		this.interstitialAd = new AudienceNetwork.InterstitialAd("YOUR_FB_INTERSTITIAL_PLACEMENT_ID");
 		// Register the ad with the logical unit:
 		// The `GameObject` that the adView is attached to - required!
 		// This MUST be the `GameObject` that this script is attached to (or one of its children).
@@ -253,8 +250,7 @@ public class GamePlayManager : MonoBehaviour,IInterstitialAdListener {
 	/// interstitial.
 	/// </summary>
 	void OnInterAdFailedToLoad(object sender, System.EventArgs args) {
-		AudienceNetwork.InterstitialAd fallbackAd = new AudienceNetwork.InterstitialAd("YOUR_FB_INTERSTITIAL_PLACEMENT_ID");
-		this.interstitialAd = fallbackAd;
+		this.interstitialAd = new AudienceNetwork.InterstitialAd("YOUR_FB_INTERSTITIAL_PLACEMENT_ID");
 		// Register the ad with the logical unit:
 		this.interstitialAd.Register(gameObject);
 
@@ -263,13 +259,13 @@ public class GamePlayManager : MonoBehaviour,IInterstitialAdListener {
 			Debug.Log("Interstitial ad loaded.");
 			isLoad = true;
 		});
-		fallbackAd.InterstitialAdDidFailWithError = (delegate(string error) {
+		interstitialAd.InterstitialAdDidFailWithError = (delegate(string error) {
 			Debug.Log("Interstitial ad failed to load with error: " + error);
 		});
-		fallbackAd.InterstitialAdWillLogImpression = (delegate() {
+		interstitialAd.InterstitialAdWillLogImpression = (delegate() {
 			Debug.Log("Interstitial ad logged impression.");
 		});
-		fallbackAd.InterstitialAdDidClick = (delegate() {
+		interstitialAd.InterstitialAdDidClick = (delegate() {
 			Debug.Log("Interstitial ad clicked.");
 		});
 
