@@ -4,7 +4,6 @@ using System.Collections;
 using GoogleMobileAds.Api;
 using System.Collections.Generic;
 using GoogleMobileAds.Common;
-using AudienceNetwork;
 using System;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
